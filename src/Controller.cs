@@ -265,7 +265,7 @@ public static class Controller {
 	public static void UpdateKills(int type,int units){
 		// Key combines the base key, its hash, the type and its hash; GetKills must build the same
 		// string to read it back.
-		string key = killsKey + killsKey.GetHashCode() + type + type.GetHashCode();
+		string key = killsKey + KeyHash(killsKey) + type + type.GetHashCode();
 		SetValue(key,(units + GetValue(key)));
 		
 	}
@@ -273,20 +273,20 @@ public static class Controller {
 	public static void SetAventureStars(int level,int stars){
 		// Stars share keys with unlock state: 0 is locked, -1 unlocked with no stars, positive is
 		// stars earned.
-		string key = levelKey + levelKey.GetHashCode() + level + level.GetHashCode();
+		string key = levelKey + KeyHash(levelKey) + level + level.GetHashCode();
 		SetValue(key,stars);
 	}
 
 	public static void UnlockAdventure(int level){
 
 		if(!IsAdventureUnlocked(level)){
-			string key = levelKey + levelKey.GetHashCode() + level + level.GetHashCode();
+			string key = levelKey + KeyHash(levelKey) + level + level.GetHashCode();
 			SetValue(key,-1);
 		}
 	}
 
 	public static bool IsAdventureUnlocked(int level){
-		string key = levelKey + levelKey.GetHashCode() + level + level.GetHashCode();
+		string key = levelKey + KeyHash(levelKey) + level + level.GetHashCode();
 		
 		int found = GetValue(key);
 		// Level 1 counts as unlocked even with nothing stored.
@@ -297,7 +297,7 @@ public static class Controller {
 
 	public static int GetLevelStars(int level){
 		
-		string key = levelKey + levelKey.GetHashCode() + level + level.GetHashCode();
+		string key = levelKey + KeyHash(levelKey) + level + level.GetHashCode();
 		
 		return GetValue(key);
 	}
@@ -329,7 +329,7 @@ public static class Controller {
 	}
 	
 	public static int GetKills(int type){
-		string key = killsKey + killsKey.GetHashCode() + type + type.GetHashCode();
+		string key = killsKey + KeyHash(killsKey) + type + type.GetHashCode();
 		return GetValue(key);
 	}
 	
@@ -399,6 +399,18 @@ public static class Controller {
 	private static int GetValue(string key){
 		
 		return KTPlayerPrefs.GetInt(key);
+	}
+
+	/// <summary>
+	/// string.GetHashCode differs from one run to the next, which would lose the kill and level
+	/// values; this hash of the key string stays the same.
+	/// </summary>
+	private static int KeyHash(string key){
+		int hash = 0;
+		foreach(char c in key){
+			hash = hash * 31 + c;
+		}
+		return hash;
 	}
 
 	
