@@ -32,12 +32,13 @@ public static class Program {
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if(words.Length == 0)
 			return false;
-		KTEnemy animal = Object.FindObjectsOfType<KTEnemy>().FirstOrDefault(enemy => !enemy.IsDead());
+		KTEnemy animal;
 		switch(words[0]){
 		case "wait":
 			Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
 			return true;
 		case "hit":
+			animal = Object.FindObjectsOfType<KTEnemy>().FirstOrDefault(enemy => !enemy.IsDead());
 			if(animal != null)
 				Host.Click(animal.Hit);
 			return true;
