@@ -29,6 +29,7 @@ public class AdventuresPanel : MonoBehaviour {
 
 			homeButton.gameObject.SetActive(false);
 			restartButton.gameObject.SetActive(false);
+			playButton.gameObject.SetActive(true);
 
 			headingLabel.gameObject.SetActive(true);
 			for(int i = 0;i < stars.Length;i++){
@@ -40,8 +41,7 @@ public class AdventuresPanel : MonoBehaviour {
 		else{
 			homeButton.gameObject.SetActive(true);
 			restartButton.gameObject.SetActive(true);
-			if(type == Constants.AdventuresPanelType.kAdventuresPanelFailed)
-				playButton.gameObject.SetActive(false);
+			playButton.gameObject.SetActive(type != Constants.AdventuresPanelType.kAdventuresPanelFailed);
 			for(int i = 0;i < stars.Length;i++){
 				stars[i].gameObject.SetActive(true);
 			}
@@ -49,10 +49,10 @@ public class AdventuresPanel : MonoBehaviour {
 			headingLabel.gameObject.SetActive(false);
 
 			for(int i = 0;i < stars.Length;i++){
-				string spriteName = stars[i].spriteName;
+				string spriteName = stars[i].spriteName.Replace("_Background", string.Empty);
 				// Stars past totalStars get the "_Background" suffix; with totalStars 2 and three
-				// stars, only the third changes. The suffix is appended to the current sprite
-				// name, so a second Init on the same panel stacks it.
+				// stars, only the third changes. The suffix goes on the plain sprite name, so a
+				// second Init on the same panel sets each star afresh.
 				if(i+1 > totalStars){
 					spriteName += "_Background";
 				}

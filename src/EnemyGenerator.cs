@@ -80,8 +80,8 @@ public class EnemyGenerator : MonoBehaviour
         }
         else
         {
-            // Retries with a different type until a free instance is found or GetEnemyTypeToAdd
-            // gives up and returns kEnemyNone.
+            // Retries with a different type until a free instance is found, GetEnemyTypeToAdd
+            // gives up and returns kEnemyNone, or no instance of any type is free.
             do
             {
                 if (type != Constants.EnemyType.kEnemyNone)
@@ -114,7 +114,7 @@ public class EnemyGenerator : MonoBehaviour
                     }
                 }
 
-            } while (shouldContinue);
+            } while (shouldContinue && enemyList.Exists(enemy => enemy.IsFree()));
         }
 
         return enemyToReturn;
@@ -281,10 +281,6 @@ public class EnemyGenerator : MonoBehaviour
                     AddEnemy(otherPlacements[i], areInitialOnes, otherPlacementValues[i], null);
                 }
             }
-
-            // This counts every slot even when AddEnemy found no free enemy, so totalEnemies can
-            // exceed the enemies actually active.
-            totalEnemies += toAdd;
         }
     }
 
@@ -348,6 +344,7 @@ public class EnemyGenerator : MonoBehaviour
             enemy.transform.position = pos;
             enemy.gameObject.SetActive(true);
             enemy.Init();
+            totalEnemies++;
 
             // Battle enemies are provoked at spawn when they allow it, and are never left marked
             // safe.
@@ -579,7 +576,7 @@ public class EnemyGenerator : MonoBehaviour
             if (enemyList.Contains(enemy))
             {
                 enemyList.Remove(enemy);
-                Destroy(enemy);
+                Destroy(enemy.gameObject);
             }
         }
     }

@@ -188,9 +188,9 @@ public class GameController : MonoBehaviour
 
     private void OnDestroy()
     {
-        if (sharedInstance != null)
+        if (sharedInstance == this)
         {
-            Destroy(sharedInstance);
+            sharedInstance = null;
         }
     }
 

@@ -144,6 +144,11 @@ public class GameTests : Play {
 		Do("unseen");
 		Assert.Equal(count - 1, Animals.Length);
 		Assert.True(animal.IsFree());
+
+		KTEnemy mate = Animals[0];
+		mate.extra = Constants.ExtraType.kExtraMate;
+		Do("unseen");
+		Assert.True(mate.gameObject == null);
 	}
 
 	[Fact]
@@ -163,6 +168,12 @@ public class GameTests : Play {
 				Assert.Equal(1, now - placed);
 			placed = now;
 		}
+
+		KTEnemy mate = Animals[0];
+		mate.extra = Constants.ExtraType.kExtraMate;
+		Do("unseen");
+		Assert.True(System.Threading.Tasks.Task.Run(() => Do("wait 10")).Wait(10000));
+		Assert.Equal(24, (int)totalEnemies.GetValue(generator));
 	}
 
 	[Fact]
@@ -172,5 +183,14 @@ public class GameTests : Play {
 		AdventuresPanel panel = GameController.SharedController().adventuresPanel;
 		panel.Init(Constants.AdventuresPanelType.kAdventuresPanelCompleted, "Adventure Complete", string.Empty, string.Empty, 2);
 		Assert.Equal(new[] { "Star", "Star", "Star_Background" }, panel.stars.Select(star => star.spriteName));
+
+		panel.Init(Constants.AdventuresPanelType.kAdventuresPanelFailed, "Adventure Failed", string.Empty, string.Empty, 0);
+		Assert.False(Shown("PlayButton"));
+		panel.Init(Constants.AdventuresPanelType.kAdventuresPanelStart, "Adventure 1", string.Empty, string.Empty, -1);
+		Assert.True(Shown("PlayButton"));
+		panel.Init(Constants.AdventuresPanelType.kAdventuresPanelFailed, "Adventure Failed", string.Empty, string.Empty, 0);
+		panel.Init(Constants.AdventuresPanelType.kAdventuresPanelCompleted, "Adventure Complete", string.Empty, string.Empty, 3);
+		Assert.True(Shown("PlayButton"));
+		Assert.Equal(new[] { "Star", "Star", "Star" }, panel.stars.Select(star => star.spriteName));
 	}
 }
