@@ -16,9 +16,9 @@ public static class Controller {
 	private static string killsKey = "Kkalsdklasdkasl";
 	private static string currencyKey = "Mlksdlasksalklk";
 	private static string totalCurrencyKey = "Tkasldasjdasj";
-	private static string strengthUpgradePrice = "Spdasl;dsalksadkl";
-	private static string speedUpgradePrice = "St;dsalksadkl";
-	private static string staminaUpgradePrice = "Sm;dsalksadkl";
+	private static string strengthUpgradePriceKey = "Spdasl;dsalksadkl";
+	private static string speedUpgradePriceKey = "St;dsalksadkl";
+	private static string staminaUpgradePriceKey = "Sm;dsalksadkl";
 	private static string rainKey = "Rkawldsak";
 	private static string playerAttackKey = "PAalsdkasldjsa";
 	private static string dayTimeKey = "dKTlwadjkasjaskjd";
@@ -223,15 +223,15 @@ public static class Controller {
 	}
 
 	public static int GetStrengthUpgradePrice(){
-		return GetValue(strengthUpgradePrice);
+		return GetValue(strengthUpgradePriceKey);
 	}
 	
 	public static int GetSpeedUpgradePrice(){
-		return GetValue(speedUpgradePrice);
+		return GetValue(speedUpgradePriceKey);
 	}
 	
 	public static int GetStaminaUpgradePrice(){
-		return GetValue(staminaUpgradePrice);
+		return GetValue(staminaUpgradePriceKey);
 	}
 
 	public static int GetStrengthPoints(){
@@ -348,15 +348,15 @@ public static class Controller {
 	}
 	
 	private static void UpdateStrengthUpgradePrice(){
-		DoubleAmount(strengthUpgradePrice,GetStrengthUpgradePrice());
+		DoubleAmount(strengthUpgradePriceKey,GetStrengthUpgradePrice());
 	}
 	
 	private static void UpdateSpeedUpgradePrice(){
-		DoubleAmount(speedUpgradePrice,GetSpeedUpgradePrice());
+		DoubleAmount(speedUpgradePriceKey,GetSpeedUpgradePrice());
 	}
 	
 	private static void UpdateStaminaUpgradePrice(){
-		DoubleAmount(staminaUpgradePrice,GetStaminaUpgradePrice());
+		DoubleAmount(staminaUpgradePriceKey,GetStaminaUpgradePrice());
 	}
 	
 	private static int GetPoints(int currentValue,int increaseValue,int startingValue){
@@ -472,7 +472,7 @@ public static class Controller {
 		int bonusValue = 0;
 		int extraCount = 0;
 		Constants.EnemyType[] enemyType = new Constants.EnemyType[1];
-		Constants.ExtraType type = Constants.ExtraType.kExtraNone;
+		Constants.ExtraType extraType = Constants.ExtraType.kExtraNone;
 		switch(adventureNumber){ 
 			
 		case 1:
@@ -585,7 +585,7 @@ public static class Controller {
 			winMessage = "You Win The Game!";
 			break;
 		}
-		return new Constants.AdventuresData(heading,desc,kilCount,bonusValue,enemyType,type,extraCount,totalCount,winMessage);
+		return new Constants.AdventuresData(heading,desc,kilCount,bonusValue,enemyType,extraType,extraCount,totalCount,winMessage);
 
 	}
 }
