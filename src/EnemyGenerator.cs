@@ -138,45 +138,45 @@ public class EnemyGenerator : MonoBehaviour
         {
             // Random.Range with int arguments excludes the upper bound, so the roll is
             // 1..maxEnemies inclusive.
-            int integer = Random.Range(0, maxEnemies) + 1;
+            int roll = Random.Range(0, maxEnemies) + 1;
             type = Constants.EnemyType.kEnemySeaGull;
 
             // Bands overlap at their edges, so the first matching branch wins: 1-6 seagull, 7-8
             // small croc, 9-13 duck, 14-16 stork, 17 big croc, 18-20 owl, 21 warthog, 22-24 eagle,
             // 25 deer. Rolls above 25 stay seagull.
-            if (integer <= 6)
+            if (roll <= 6)
             {
                 type = Constants.EnemyType.kEnemySeaGull;
             }
-            else if (integer <= 8 && integer >= 6)
+            else if (roll <= 8 && roll >= 6)
             {
                 type = Constants.EnemyType.kEnemySmallCroc;
             }
-            else if (integer <= 13 && integer >= 8)
+            else if (roll <= 13 && roll >= 8)
             {
                 type = Constants.EnemyType.kEnemyDuck;
             }
-            else if (integer <= 16 && integer >= 13)
+            else if (roll <= 16 && roll >= 13)
             {
                 type = Constants.EnemyType.kEnemyStork;
             }
-            else if (integer <= 17 && integer >= 16)
+            else if (roll <= 17 && roll >= 16)
             {
                 type = Constants.EnemyType.kEnemyBigCroc;
             }
-            else if (integer <= 20 && integer >= 17)
+            else if (roll <= 20 && roll >= 17)
             {
                 type = Constants.EnemyType.kEnemyOwl;
             }
-            else if (integer <= 21 && integer >= 20)
+            else if (roll <= 21 && roll >= 20)
             {
                 type = Constants.EnemyType.kEnemyWarthog;
             }
-            else if (integer <= 24 && integer >= 21)
+            else if (roll <= 24 && roll >= 21)
             {
                 type = Constants.EnemyType.kEnemyEagle;
             }
-            else if (integer <= 25 && integer >= 24)
+            else if (roll <= 25 && roll >= 24)
             {
                 type = Constants.EnemyType.kEnemyDeer;
             }
@@ -186,10 +186,7 @@ public class EnemyGenerator : MonoBehaviour
             // runs. The loop gives up with kEnemyNone once the summed delta exceeds 0.24 s. With
             // 60 fps (about 0.0167 s) that is roughly 15 rerolls.
             timeCounter += Time.deltaTime;
-            float gapTimeIn = 0.12f;
-            gapTimeIn = gapTimeIn * 2.0f;
-
-            if (timeCounter > gapTimeIn)
+            if (timeCounter > 0.24f)
             {
                 type = Constants.EnemyType.kEnemyNone;
                 break;
@@ -235,7 +232,6 @@ public class EnemyGenerator : MonoBehaviour
             Vector3[] otherPlacements = new Vector3[toAdd];
             Vector2[] otherPlacementValues = new Vector2[toAdd];
 
-            int i = 0;
             // Index 0 is always filled, so toAdd must be at least 1 here.
             otherPlacements[0] = Vector3.back;
             otherPlacementValues[0] = Vector2.zero;
@@ -268,7 +264,7 @@ public class EnemyGenerator : MonoBehaviour
                 otherPlacementValues[4] = new Vector2(-tempVal.x, -tempVal.y);
             }
 
-            for (i = 0; i < toAdd; i++)
+            for (int i = 0; i < toAdd; i++)
             {
                 // Battles pass their pre-generated enemies by list index, so enemyList must hold
                 // at least toAdd entries.
@@ -446,7 +442,7 @@ public class EnemyGenerator : MonoBehaviour
     {
         // Detaches the pool from this object's hierarchy so pooled enemies keep their world
         // positions independent of it.
-        enemyPool.transform.parent = transform.root.parent;
+        enemyPool.parent = transform.root.parent;
         // The type quotas sum to maxEnemies, which also sets the range of the type roll in
         // GetEnemyTypeToAdd.
         maxEnemies = maxSeagull + maxSmallCroc + maxDuck + maxStork + maxBigCroc + maxOwl + maxWarthog + maxEagle + maxDeer;
@@ -507,7 +503,6 @@ public class EnemyGenerator : MonoBehaviour
                         break;
                 }
 
-                repeatVal = 10;
                 GenerateEnemies(enemyIndex, maxEnemies);
                 PlaceEnemies(true, 3);
             }
