@@ -76,8 +76,7 @@ public class GameController : MonoBehaviour
 
         UpdateData(0);
         state = Constants.GameState.kGameStateNotStarted;
-        Constants.ExtraType tempExtra = Constants.ExtraType.kExtraNone;
-        adventuresExtra = tempExtra;
+        adventuresExtra = Constants.ExtraType.kExtraNone;
         adventuresEnemyParent = Constants.EnemyType.kEnemyNone;
 
         if (Controller.GetGameType() != Constants.GameType.kGameTypeAdventures)
@@ -102,9 +101,8 @@ public class GameController : MonoBehaviour
             winMessage = data.WinMessage();
             adventuresCompleteBonus = data.BonusValue();
 
-            Constants.ExtraType extra = data.Extra();
+            adventuresExtra = data.Extra();
             extraCount = data.ExtraCount();
-            adventuresExtra = extra;
 
             maxEnemyCount = data.TotalCount();
 
@@ -281,9 +279,9 @@ public class GameController : MonoBehaviour
             yPos = gameOverNormalYPos;
         }
 
-        gameOverSpriteTransform.transform.localPosition = new Vector3(gameOverSpriteTransform.localPosition.x,
-                                                                      yPos,
-                                                                      gameOverSpriteTransform.localPosition.z);
+        gameOverSpriteTransform.localPosition = new Vector3(gameOverSpriteTransform.localPosition.x,
+                                                            yPos,
+                                                            gameOverSpriteTransform.localPosition.z);
     }
 
     private void LoadLevel(string levelName)
