@@ -51,7 +51,7 @@ public static class AdManager{
 	/// Rewarded video listener; only a completed view raises RewardedVideoSeenComplete, so an
 	/// incomplete view gives no reward.
 	/// </summary>
-	private static HZIncentivizedAd.AdDisplayListener listener = new HZIncentivizedAd.AdDisplayListener(delegate(string adState, string adTag) {
+	private static HZIncentivizedAd.AdDisplayListener incentivizedListener = new HZIncentivizedAd.AdDisplayListener(delegate(string adState, string adTag) {
 		if (adState.Equals("show")) {
 			
 		}
@@ -90,7 +90,7 @@ public static class AdManager{
 	public static void Init(){
 		if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer){
 			HeyzapAds.start(heyzapPublisherId, HeyzapAds.FLAG_NO_OPTIONS);
-			HZIncentivizedAd.setDisplayListener(listener);
+			HZIncentivizedAd.setDisplayListener(incentivizedListener);
 			HZInterstitialAd.setDisplayListener(interstialListener);
 			CacheInterstial();
 			CacheRewardedVideo();
